@@ -1,0 +1,7 @@
+/// <summary>
+/// Only one room type is defined.
+/// </summary>
+public enum RoomType
+{
+    Centre,
+}
