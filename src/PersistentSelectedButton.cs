@@ -10,9 +10,12 @@ public class PersistentSelectedButton : MonoBehaviour
 {
     public Button[] buttons; // Liste des boutons à gérer
     private int selectedIndex ; // Index du bouton sélectionné (par défaut le premier)
+    private Color[] normalColors; // Couleurs normales des boutons au démarrage
 
     private void Start()
     {
+        normalColors = System.Array.ConvertAll(buttons, button => button.colors.normalColor);
+
         // Force la sélection de l'objet UI actif au démarrage
         if (buttons.Length > 0)
         {
@@ -96,7 +99,7 @@ public class PersistentSelectedButton : MonoBehaviour
         {
             
             
-            colors.normalColor = colors.normalColor; // Conserve la couleur normale
+            colors.normalColor = normalColors[System.Array.IndexOf(buttons, button)]; // Rend la couleur normale de départ
         }
 
         button.colors = colors;

@@ -98,7 +98,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void PersistentSelectedButton_MovesAndWrapsTheSelection_AndKeepsIt()
+    public void PersistentSelectedButton_MovesAndWrapsTheSelection_OnlyTheSelectedLooksSelected()
     {
         Make("EventSystem").AddComponent<EventSystem>();
         PersistentSelectedButton menu = Make("Menu").AddComponent<PersistentSelectedButton>();
@@ -117,6 +117,8 @@ public class MenuTests : EngineTest
             Run(1, key);
             Run(1);
             Assert.Equal("Button" + selected, EventSystem.current.currentSelectedGameObject.name);
+            for (int i = 0; i < 3; i++)
+                Assert.Equal(i == selected ? Color.yellow : Color.white, menu.buttons[i].colors.normalColor);
         }
 
         EventSystem.current.SetSelectedGameObject(null);
