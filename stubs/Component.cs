@@ -6,7 +6,6 @@ public class Component : Object
     public GameObject gameObject { get; internal set; }
     public override string name { get => gameObject.name; set => gameObject.name = value; }
     public Transform transform => gameObject.transform;
-    public string tag => gameObject.tag;
     public bool CompareTag(string value) => gameObject.CompareTag(value);
     public T GetComponent<T>() => gameObject.GetComponent<T>();
 

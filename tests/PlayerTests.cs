@@ -100,15 +100,18 @@ public class PlayerTests : EngineTest
         Assert.Equal(1, weapon.currentAmmo);
         Assert.Equal(1f, weapon.healthSlider.value);
         Assert.Equal("shot", Assert.Single(weapon.audioSource.playedClips).name);
+        // Still cooling down: fireRate 1 is a second between shots.
         Run(1);
         Run(1, KeyCode.Space);
         Assert.Equal(1, weapon.currentAmmo);
 
+        // The three rays 0.05 s apart, then the three random sounds 0.4 s after the shot.
         Run(20);
         Assert.Equal(70, enemy.currentHealth);
         Assert.Equal(3, Object.FindObjectsOfType<BubbleVisual>().Length);
         Assert.Equal(4, weapon.audioSource.playedClips.Count);
 
+        // The last shot empties it, and the reload starts by itself.
         Run(30);
         Run(1, KeyCode.Space);
         Assert.Equal(0, weapon.currentAmmo);
