@@ -23,8 +23,13 @@ public class PathManager : MonoBehaviour
 
     private List<Node> FindPath(Vector3 start, Vector3 goal)
     {
-        Node startNode = gridManager != null ? gridManager.GetNodeFromWorldPosition(start) : null;
-        Node goalNode = gridManager != null ? gridManager.GetNodeFromWorldPosition(goal) : null;
+        if (gridManager == null)
+        {
+            return null; // No grid, so no node under either end
+        }
+
+        Node startNode = gridManager.GetNodeFromWorldPosition(start);
+        Node goalNode = gridManager.GetNodeFromWorldPosition(goal);
         if (startNode == null || goalNode == null)
         {
             return null;
