@@ -127,8 +127,9 @@ public class DoomCharacterController : MonoBehaviour
 
         else
         {
-            // Zeroing velocity stops any drift left over from collisions once input stops.
-            rb.linearVelocity = Vector3.zero; // Stopper le mouvement
+            // Zeroing the level velocity stops any drift left over from collisions once input
+            // stops, and leaves the vertical velocity to gravity.
+            rb.linearVelocity = new Vector3(0f, rb.linearVelocity.y, 0f); // Stopper le mouvement
         }
     }
 

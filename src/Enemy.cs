@@ -16,6 +16,8 @@ public class Enemy : MonoBehaviour
     [Header("References")]
     public GameObject deathEffect; // Optional: Particle effect or animation on death
 
+    private bool isDead; // Set on the first death, so later hits pay no rewards again
+
     void Start()
     {
         // maxHealth has no default, so leaving it at 0 makes the first hit kill.
@@ -29,10 +31,10 @@ public class Enemy : MonoBehaviour
 
         Debug.Log($"{gameObject.name} took {amount} damage. Remaining health: {currentHealth}");
 
-        // Several hits in one frame before Destroy takes effect can call Die more than once and
-        // pay out rewards again.
-        if (currentHealth <= 0)
+        // Several hits in one frame come before Destroy takes effect; only the first death counts.
+        if (currentHealth <= 0 && !isDead)
         {
+            isDead = true;
             Die();
         }
     }

@@ -22,9 +22,10 @@ public class PlayerTests : EngineTest
         Run(11, KeyCode.D);
         Assert.Equal(10 * 0.2f, player.transform.position.x, 3);
 
-        player.GetComponent<Rigidbody>().linearVelocity = Vector3.one;
+        // Released keys stop the drift but not a fall.
+        player.GetComponent<Rigidbody>().linearVelocity = new Vector3(1f, -1f, 1f);
         Run(2);
-        Assert.Equal(Vector3.zero, player.GetComponent<Rigidbody>().linearVelocity);
+        Assert.Equal(new Vector3(0f, -1f, 0f), player.GetComponent<Rigidbody>().linearVelocity);
         Assert.Equal(0.8f, camera.localPosition.y, 3);
 
         // 100 degrees a second for 0.5 s.
