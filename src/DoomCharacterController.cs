@@ -80,13 +80,11 @@ public class DoomCharacterController : MonoBehaviour
     void HandleInput()
     {
         // Movement input
-        float moveInput = Input.GetAxis("Horizontal"); // Left/Right (A/D, Arrow Keys on Horizontal axis)
-        // Named the reverse of their use: Horizontal drives sideways movement and Vertical drives
-        // forward movement.
-        float strafeInput = Input.GetAxis("Vertical"); // Forward/Backward (W/S, Arrow Keys on Vertical axis)
+        float strafeInput = Input.GetAxis("Horizontal"); // Left/Right (A/D, Arrow Keys on Horizontal axis)
+        float moveInput = Input.GetAxis("Vertical"); // Forward/Backward (W/S, Arrow Keys on Vertical axis)
 
         // Compute movement direction relative to the player's current orientation
-        moveDirection = transform.right * moveInput + transform.forward * strafeInput;
+        moveDirection = transform.right * strafeInput + transform.forward * moveInput;
     }
 
     void HandleMovement()
