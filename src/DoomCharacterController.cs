@@ -116,7 +116,7 @@ public class DoomCharacterController : MonoBehaviour
             else
             {
                 // Debug : affiche le mouvement sans collision
-                Debug.DrawLine(transform.position, transform.position + moveDirection.normalized * 0.5f, Color.green);
+                Debug.DrawLine(transform.position, transform.position + moveDirection.normalized * sphereRadius, Color.green);
 
                 // Aucun mur détecté, déplacez normalement
                 rb.MovePosition(potentialMove);
